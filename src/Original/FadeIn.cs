@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class FadeIn : Fade
+{
+	public override void FadeStart()
+	{
+		this.enabled = true;
+	}
+	
+	public void Start()
+	{
+		m_image = this.gameObject.GetComponent<Image>();
+		m_color = m_image.Color;
+		
+		if(m_startType == StartType.Auto)
+		{
+			FadeStart();
+		}
+	}
+
+	public void Update()
+	{
+		m_deltaTime += Time.deltaTime;
+		
+		float alpha = m_deltaTime / m_fadeTime;
+		
+		m_color.a = alpha;
+		m_image.SetColor(m_color);
+		
+		if ( m_fadeTime < m_deltaTime)		//! フェードイン終了。
+		{	
+			switch(m_fadeType)
+			{
+			case FadeType.Action:
+				
+				if(null == m_eventComponent)
+				{
+					return;
+				}
+				
+				m_eventComponent.SendMessage(m_action);
+				this.enabled = false;
+			
+				break;
+			}
+		}
+	}
+}

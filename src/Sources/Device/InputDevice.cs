@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class InputDevice : MonoBehaviour
+{
+	public InputDeviceType m_deviceType;
+	
+	public InputDevice( InputDeviceType type )
+	{
+		m_deviceType = type;
+	}
+}

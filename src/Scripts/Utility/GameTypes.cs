@@ -81,6 +81,12 @@ public enum GameEndType
 	Succece = 2,
 }
 
+public enum GameLayer
+{
+	Player = 10,
+	Enemy = 11,
+}
+
 public enum GameModeKind
 {
 	None = 0,
@@ -310,6 +316,8 @@ public enum TouchableOption
 	DragOut = 1,
 	DragIn = 2,
 	DragInOut = 3,
+	DragStart = 4,
+	DragMove = 8,
 }
 
 public enum UnitClass

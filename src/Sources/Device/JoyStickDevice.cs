@@ -49,9 +49,9 @@ public class JoyStickDevice : InputDevice
         foreach (JoyStickCallback btn in m_acceptableKey)
         {
             JoyStickCode joyCode = btn.m_keyCode;
-			bool downState = Input.GetKeyDown(joyCode);
-			bool upState = Input.GetKeyUp(joyCode);
-			bool pressedState = Input.GetKey(joyCode);
+			bool downState = Input.GetKeyDown((KeyCode)joyCode);
+			bool upState = Input.GetKeyUp((KeyCode)joyCode);
+			bool pressedState = Input.GetKey((KeyCode)joyCode);
 			
             if (!downState && !upState && !pressedState)
                 continue;

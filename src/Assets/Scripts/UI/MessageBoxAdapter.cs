@@ -59,7 +59,7 @@ public class MessageBoxAdapter
             DestroyMessageBox();
         }
 
-        MessageBoxProperty boxProperty = MessageBoxProperty.GetProperty(index);
+        MessageBoxProperty boxProperty = Table<MessageBoxProperty>.GetProperty(index);
 
         if (null == boxProperty)
         {
@@ -88,7 +88,7 @@ public class MessageBoxAdapter
             DestroyMessageBox();
         }
 
-        MessageBoxProperty boxProperty = MessageBoxProperty.GetProperty(name);
+        MessageBoxProperty boxProperty = Table<MessageBoxProperty>.GetProperty(name);
 
         if (null == boxProperty)
         {

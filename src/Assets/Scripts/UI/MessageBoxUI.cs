@@ -62,7 +62,7 @@ public class MessageBoxUI : MonoBehaviour
 
     public void SettingButtonImage(int index)
     {
-        MessageBoxProperty boxProperty = MessageBoxProperty.GetProperty(index);
+        MessageBoxProperty boxProperty = Table<MessageBoxProperty>.GetProperty(index);
 
         if (false == boxProperty.YesButtonImageName.Equals("None"))
         {

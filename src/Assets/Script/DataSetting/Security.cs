@@ -32,7 +32,7 @@ namespace DataSecurity
 		{
 			get
 			{
-				return "DEFAULT_KEY_PLACEHOLDER";
+				return "85ecac70-1217-480e-a0b4-9ab56a43b71e";
 			}
 		}
 		
@@ -43,7 +43,7 @@ namespace DataSecurity
 		{
 			get
 			{
-				return "DEFAULT_IV_PLACEHOLDER";
+				return "3dbe5d0e-11ce-47bb-8b22-65154d9a2aa5";
 			}
 		}
 

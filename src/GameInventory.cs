@@ -49,6 +49,7 @@ public class GameInventory : Scene
 
     private void Start()
     {
+        m_tabType = m_main.SlotTab;
         ChangeCurrentSlotTab();
 
         m_equipItems = m_main.EquipItemList;

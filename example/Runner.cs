@@ -108,6 +108,8 @@ namespace Example
 			Line(screen, "wears", live, o => o.GetComponent<BoneName>() && o.transform.parent.GetComponent<PartsSystem>() ? Name(o) : null);
 			Line(screen, "pet", live, o => o.GetComponent<Pet>() ? Name(o) : null);
 			Line(screen, "player", live, o => o.GetComponent<Player>() ? Name(o) + " at " + o.transform.position : null);
+			Line(screen, "zombies", live, o => o.GetComponent<Zombie>() ? Name(o) + " at " + o.transform.position : null);
+			Line(screen, "items", live, o => o.GetComponent<Item>() ? Name(o) + " at " + o.transform.position : null);
 			Line(screen, "music", live, o => o.GetComponent<AudioSource>() is AudioSource s && s.isPlaying && o.name.StartsWith("bgm") ? o.name : null);
 			Line(screen, "fades", live, o => o.GetComponent<Fade>() is Fade f && f.enabled && f.GetComponent<Image>() is Image i && 0f < i.Color.a && i.Color.a < 1f ? Name(o) : null);
 			foreach (string log in UnityHost.Log.Skip(s_logShown))

@@ -12,8 +12,10 @@ static class TestGame
 {
 	public static string Folder;
 
+	// a new player process: the first run would save the last test's UserData.Instance as its own
 	public static string Boot()
 	{
+		UserData.Instance = null;
 		Folder = Path.Combine(Path.GetTempPath(), "zombie-tests", Guid.NewGuid().ToString("N"));
 		return Restart();
 	}

@@ -29,13 +29,14 @@ namespace UnityEngine
 		public bool active
 		{
 			get { return Engine.Live(this, false); }
-			set { m_self = value; Engine.Refresh(this); }
+			set { m_self = value; Engine.Refresh(this); Physics.Leave(this); }
 		}
 
 		public void SetActiveRecursively(bool state)
 		{
 			foreach (GameObject g in Engine.Tree(this)) g.m_self = state;
 			Engine.Refresh(this);
+			Physics.Leave(this);
 		}
 
 		public T GetComponent<T>() where T : Component

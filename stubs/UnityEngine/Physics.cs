@@ -129,6 +129,18 @@ namespace UnityEngine
 				if (c is Collider k && k.enabled && Engine.On(k) && s_wasLive.Add(k)) s_last[k] = k.transform.position;
 		}
 
+		// a collider switched off leaves its contacts, as in Unity: switched on again, it meets them anew
+		internal static void Leave(GameObject g)
+		{
+			foreach (GameObject o in Engine.Tree(g))
+				foreach (Component c in o.m_components)
+					if (c is Collider k && !Engine.On(k))
+					{
+						s_wasLive.Remove(k);
+						s_pairs.RemoveWhere(p => p.Item1 == k.m_id || p.Item2 == k.m_id);
+					}
+		}
+
 		internal static void Reset() { s_pairs.Clear(); s_last.Clear(); s_wasLive.Clear(); }
 	}
 }

@@ -9,12 +9,8 @@ namespace Example
 	{
 		public static void Build(string sceneName)
 		{
-			GameObject uiCamera = Node("UI Camera", null, new Vector3(-640f, -360f, -10f));
-			uiCamera.AddComponent<TouchDevice>().m_camera = uiCamera.AddComponent<Camera>();
-			GameObject mainCamera = Node("Main Camera", null, new Vector3(0f, 12f, -8f));
-			mainCamera.AddComponent<Camera>();
-			Transform hud = Node("HUD", null, Vector3.zero).transform;
-			hud.gameObject.AddComponent<HUDScale>();
+			GameObject mainCamera = Scenes.Cameras(new Vector3(0f, 12f, -8f));
+			Transform hud = Scenes.Hud;
 			Transform particles = Node("ParticleManager", null, Vector3.zero).transform;
 			particles.gameObject.AddComponent<ParticleManager>();
 			for (ParticleType type = ParticleType.BulletMark; type <= ParticleType.DeadBlood; type++)

@@ -17,11 +17,7 @@ namespace Example
 				PlayScene.Build(name);
 				return;
 			}
-			GameObject camera = Node("UI Camera", null, new Vector3(-640f, -360f, -10f));
-			camera.AddComponent<TouchDevice>().m_camera = camera.AddComponent<Camera>();
-			Node("Main Camera", null, new Vector3(0f, 0f, -10f)).AddComponent<Camera>();
-			s_hud = Node("HUD", null, Vector3.zero).transform;
-			s_hud.gameObject.AddComponent<HUDScale>();
+			Cameras(new Vector3(0f, 0f, -10f));
 			s_root = Node(name, null, Vector3.zero).transform;
 			s_count = 0;
 			// the scene's script comes last: its Start finds the controls started (as GameOption needs)
@@ -105,6 +101,20 @@ namespace Example
 					break;
 			}
 		}
+
+		// the cameras (the UI one with the touch device) and the HUD with HUDScale, as every scene has them
+		internal static GameObject Cameras(Vector3 mainCamera)
+		{
+			GameObject camera = Node("UI Camera", null, new Vector3(-640f, -360f, -10f));
+			camera.AddComponent<TouchDevice>().m_camera = camera.AddComponent<Camera>();
+			camera = Node("Main Camera", null, mainCamera);
+			camera.AddComponent<Camera>();
+			s_hud = Node("HUD", null, Vector3.zero).transform;
+			s_hud.gameObject.AddComponent<HUDScale>();
+			return camera;
+		}
+
+		internal static Transform Hud { get { return s_hud; } }
 
 		// fields given as name, value, name, value ... set as the scene file sets them
 		internal static T Set<T>(T target, params object[] fields)

@@ -16,6 +16,7 @@ public class Receiver : MonoBehaviour
 	void Horizontal(VirtualInputState s) { Got.Add(s.type + " " + s.btnState + " " + s.value); }
 	void Vertical(VirtualInputState s) { Horizontal(s); }
 	void Attack(VirtualInputState s) { Horizontal(s); }
+	void Ended() { Got.Add("ended"); }
 }
 
 public class InputTests
@@ -166,5 +167,16 @@ public class InputTests
 		UnityHost.SetAxis("Vertical", 0.5f);
 		TestGame.Do("wait 0.1");
 		Assert.Equal(new[] { "Vertical Up 0", "Horizontal Pressed -1", "Horizontal Up 0", "Attack Down 0", "Vertical Pressed 0.5" }, receiver.Got);
+		// Down, then Up too, then Down let go: Up still holds the vertical state
+		pad.enabled = false;
+		receiver.Got.Clear();
+		foreach (KeyCode arrow in new[] { KeyCode.UpArrow, KeyCode.DownArrow })
+			keyboard.m_acceptableKey.Add(new KeyCallback { m_keyCode = arrow, m_target = controller, m_downFuncName = "", m_upFuncName = "", m_pressedFuncName = "" });
+		foreach ((KeyCode arrow, bool down) in new[] { (KeyCode.DownArrow, true), (KeyCode.UpArrow, true), (KeyCode.DownArrow, false), (KeyCode.UpArrow, false) })
+		{
+			UnityHost.SetKey(arrow, down);
+			UnityHost.Run(0.1f);
+		}
+		Assert.Equal(new[] { "Vertical Pressed -1", "Vertical Pressed 1", "Vertical Up 0" }, receiver.Got);
 	}
 }

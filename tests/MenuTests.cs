@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -179,9 +180,14 @@ public class MenuTests
 		Assert.Equal(0.5f, Alpha("Logo"), 0.05f);
 		TestGame.Do("tap Screen", "tap Screen", "wait 0.5");
 		Assert.Equal(0.5f, Alpha("Black"), 0.05f);
+		// a fade out with an end action sends it once
+		Receiver receiver = new GameObject("Receiver").AddComponent<Receiver>();
+		foreach ((string field, object value) in new (string, object)[] { ("m_eventComponent", receiver), ("m_action", "Ended"), ("m_fadeType", FadeType.Action) })
+			typeof(Fade).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Find<FadeOut>("Black"), value);
 		// the sky scrolls a tenth a second and starts over
 		TestGame.Do("wait 9.5");
 		Assert.InRange(Find<MeshRenderer>("Sky").sharedMaterial.mainTextureOffset.x, 0f, 0.1f);
+		Assert.Equal(new[] { "ended" }, receiver.Got);
 		TestGame.Do("tap Screen", "wait 0.5");
 		Assert.Equal(0.5f, Alpha("FadeIn"), 0.05f);
 		Transform hud = GameObject.Find("HUD").transform;

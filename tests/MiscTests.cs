@@ -18,6 +18,7 @@ public class MiscTests
 			File.WriteAllText(path, 7 == i ? "" : "data" + i);
 			AssetBundleLoaderManager.ReserveToLoadResource(0 == i ? "file://" + path : path, (key, www) => loaded[key] = Encoding.ASCII.GetString(www.bytes));
 		}
+		Assert.True(AssetBundleLoaderManager.IsExistLoadingResource);
 		List<int> counts = new List<int>();
 		for (int i = 0; i < 3; i++)
 		{
@@ -25,6 +26,7 @@ public class MiscTests
 			counts.Add(loaded.Count);
 		}
 		Assert.Equal(new[] { 0, 5, 7 }, counts);
+		Assert.False(AssetBundleLoaderManager.IsExistLoadingResource);
 		Assert.Equal("data0", loaded["file://" + Path.Combine(folder, "0.bundle")]);
 		Assert.Equal("data6", loaded[Path.Combine(folder, "6.bundle")]);
 	}
@@ -38,5 +40,9 @@ public class MiscTests
 		Assert.NotEqual(Enumerable.Range(10, 280).Select(i => (byte)i), data.Skip(10).Take(280));
 		Security.RC4DeCode(data, 10, 280, key);
 		Assert.Equal(Enumerable.Range(0, 300).Select(i => (byte)i), data);
+		// RFC 6229's key stream for the key 01..08 (zeros encoded), whose key setup swaps a slot with itself
+		data = new byte[32];
+		Security.RC4EnCode(data, 0, 32, new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 });
+		Assert.Equal(System.Convert.FromHexString("97ab8a1bf0afb96132f2f67258da15a88263efdb45c4a18684ef87e6b19e5b09"), data);
 	}
 }

@@ -43,6 +43,7 @@ public class FadeOut : Fade
 				}
 				
 				m_eventComponent.SendMessage(m_action);
+				this.enabled = false;
 			
 				break;
 			}

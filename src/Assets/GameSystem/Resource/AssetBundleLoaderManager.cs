@@ -9,7 +9,7 @@ public class AssetBundleLoaderManager
 	
 	static public bool IsExistLoadingResource 
 	{ 
-		get { return s_reserveList.Count == 0 && s_processingList.Count == 0; } 
+		get { return s_reserveList.Count != 0 || s_processingList.Count != 0; } 
 	}
 	
 	static public void ReserveToLoadResource(AssetBundleLoader resourceLoader)

@@ -46,6 +46,7 @@ public class VirtualInputController : MonoBehaviour
 	public void UpArrowUp()
 	{
 		VirtualInputState v = m_controlledVirtualInput.GetInputStateProperty(InputStateType.Vertical);
+		if (v.value != 1.0f) return;
 		
 		v.btnState = ButtonState.Up;
 		v.value = 0.0f;
@@ -61,6 +62,7 @@ public class VirtualInputController : MonoBehaviour
 	public void DownArrowUp()
 	{
 		VirtualInputState v = m_controlledVirtualInput.GetInputStateProperty(InputStateType.Vertical);
+		if (v.value != -1.0f) return;
 		
 		v.btnState = ButtonState.Up;
 		v.value = 0.0f;

@@ -104,9 +104,9 @@ namespace DataSecurity
 		/// <param name="b">두번째</param>
 		public static void Swap(ref byte a, ref byte b)
 		{
-			a = (byte)(a ^ b);
-			b = (byte)(b ^ a);
-			a = (byte)(a ^ b);
+			byte tmp = a;
+			a = b;
+			b = tmp;
 		}
 
 

@@ -9,7 +9,9 @@ namespace Example
 	{
 		public static void Build(string sceneName)
 		{
+			// the camera looks down at the player from above and behind, where InputManager keeps it
 			GameObject mainCamera = Scenes.Cameras(new Vector3(0f, 12f, -8f));
+			mainCamera.transform.rotation = Quaternion.LookRotation(new Vector3(0f, -12f, 8f));
 			Transform hud = Scenes.Hud;
 			Transform particles = Node("ParticleManager", null, Vector3.zero).transform;
 			particles.gameObject.AddComponent<ParticleManager>();
@@ -19,7 +21,11 @@ namespace Example
 
 			GameObject root = Node(sceneName, null, Vector3.zero);
 			GamePlay play = root.AddComponent<GamePlay>();
-			InputManager input = Scenes.Set(root.AddComponent<InputManager>(), "m_cameraScroll", mainCamera.AddComponent<CameraScroll>(), "m_cameraIntervals", 8f);
+			// the stage's bounds, a box under the ground where nothing meets it, keep the camera's view inside
+			BoxCollider stage = Node("Stage", root.transform, new Vector3(0f, -10f, 0f)).AddComponent<BoxCollider>();
+			stage.size = new Vector3(60f, 1f, 60f);
+			CameraScroll scroll = Scenes.Set(mainCamera.AddComponent<CameraScroll>(), "cameraBounds", stage);
+			InputManager input = Scenes.Set(root.AddComponent<InputManager>(), "m_cameraScroll", scroll, "m_cameraIntervals", 8f);
 			Scenes.Set(root.GetComponent<UnitEditor>(), "m_bossMonsterName", "zombiequeen");
 			ParticleElement fail = ObjectAssets.Effect("MissionFailEffect", root.transform);
 			fail.transform.localPosition = new Vector3(0f, 1f, 0f);

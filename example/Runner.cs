@@ -12,7 +12,7 @@ namespace Example
 	public static class Runner
 	{
 		const float Frame = 1f / 60f;
-		static int s_logShown;
+		static int s_logShown, s_playedShown;
 
 		public static void Boot(string dataFolder)
 		{
@@ -23,7 +23,7 @@ namespace Example
 			// the game reads the asset lists once; a second boot (the tests) hands it the new placeholders
 			ResourceManager.Instance.AllReload();
 			UnityHost.SceneLoader = Scenes.Build;
-			s_logShown = 0;
+			s_logShown = s_playedShown = 0;
 			UnityHost.LoadScene("GameLogo");
 			UnityHost.Run(0.1f);
 		}
@@ -111,6 +111,12 @@ namespace Example
 			Line(screen, "zombies", live, o => o.GetComponent<Zombie>() ? Name(o) + " at " + o.transform.position : null);
 			Line(screen, "items", live, o => o.GetComponent<Item>() ? Name(o) + " at " + o.transform.position : null);
 			Line(screen, "music", live, o => o.GetComponent<AudioSource>() is AudioSource s && s.isPlaying && o.name.StartsWith("bgm") ? o.name : null);
+			Line(screen, "camera", live, o => o.GetComponent<CameraScroll>() ? Name(o) + " at " + o.transform.position : null);
+			// the effects started since the last screen
+			string[] sounds = UnityHost.Played.Skip(s_playedShown).Where(n => !n.StartsWith("bgm")).Distinct().ToArray();
+			if (0 < sounds.Length)
+				screen.Append("\nsounds: ").Append(string.Join(", ", sounds));
+			s_playedShown = UnityHost.Played.Count;
 			Line(screen, "fades", live, o => o.GetComponent<Fade>() is Fade f && f.enabled && f.GetComponent<Image>() is Image i && 0f < i.Color.a && i.Color.a < 1f ? Name(o) : null);
 			foreach (string log in UnityHost.Log.Skip(s_logShown))
 				screen.Append("\nlog: ").Append(string.Join(" ", log.Split('\n').Take(2).Select(l => l.Trim())));

@@ -17,8 +17,9 @@ namespace Example
 		public static void Register()
 		{
 			Asset("scene/GameApplication").AddComponent<Main>();
+			// the music loops; an effect is a second long
 			foreach (string name in s_sounds)
-				Asset("sound/" + name).AddComponent<AudioSource>();
+				UnityHost.AddClip(Asset("sound/" + name).AddComponent<AudioSource>(), 1f, name.StartsWith("bgm"));
 			foreach (string name in s_images)
 				Scenes.Set(Asset("ui/" + name).AddComponent<Image>(), "rect", new Rect(0f, 0f, 120f, 60f));
 			Box("MessageBox_SingleButton", false);

@@ -132,14 +132,14 @@ public class InputTests
 		UnityHost.SetKey(KeyCode.A, false);
 		BoxCollider bounds = new GameObject("Bounds").AddComponent<BoxCollider>();
 		bounds.transform.position = new Vector3(0f, 1000f, 0f);
-		bounds.size = new Vector3(1290f, 1f, 100f);
+		bounds.size = new Vector3(20f, 1f, 100f);
 		camera.GetComponent<CameraScroll>().Bounds = bounds;
 		TestGame.Do("tap Easy");
 		UnityHost.SetKey(KeyCode.A, true);
 		UnityHost.Run(2f);
 		Assert.Equal(rest - new Vector3(50f, 0f, 0f), stick.position);
-		// the view is 1280 wide: the 1290 wide bounds leave the camera 5 each side
-		Assert.Equal(-5f, camera.position.x, 0.01f);
+		// the view is 2 * 5 * 16 / 9 wide: the 20 wide bounds leave the camera 10 - 80 / 9 each side
+		Assert.Equal(80f / 9f - 10f, camera.position.x, 0.01f);
 		UnityHost.SetKey(KeyCode.A, false);
 		UnityHost.Step(Frame);
 		Assert.Equal(rest, stick.position);

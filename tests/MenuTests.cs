@@ -96,6 +96,8 @@ public class MenuTests
 		TestGame.Restart();
 		main = TestGame.Main;
 		Assert.True(0 == main.UserCoin && 0 == main.InventoryItemList.Count && !main.IsPet && 0f == main.BestTime);
+		// the options are kept as they were left
+		Assert.Contains("BGM [x], Sound [ ], Vibration [ ]", TestGame.Do("tap Screen", "tap Screen", "tap Screen", "wait 2", "tap Option"));
 	}
 
 	[Fact]
@@ -156,12 +158,13 @@ public class MenuTests
 		TestGame.Do("wait 1");
 		Assert.Null(GameObject.Find("bgm_ci"));
 		Assert.Equal(1f, title.volume);
-		TestGame.Do("tap Screen");
+		Assert.Contains("sounds: screen", TestGame.Do("tap Screen"));
 		Assert.True(Find<AudioSource>("screen").isPlaying);
-		// the menu goes on with the title's music
+		// the menu goes on with the title's music; the effect has ended and is switched off
 		Assert.Matches("scene: GameMenu(.|\n)*music: bgm_title$", TestGame.Do("wait 2"));
+		Assert.False(Find<AudioSource>("screen").enabled);
 		Assert.Same(title, Find<AudioSource>("bgm_title"));
-		TestGame.Do("tap Option", "tap Sound", "tap Back", "tap Inventory", "tap Slot1");
+		Assert.DoesNotContain("sounds:", TestGame.Do("tap Option", "tap Sound", "tap Back", "tap Inventory", "tap Slot1"));
 		Assert.Null(GameObject.Find("item_equip"));
 	}
 

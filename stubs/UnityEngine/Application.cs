@@ -23,13 +23,41 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1f;
 	}
 
+	// kept in a plain file in the persistent data folder, a line "key<tab>int|string<tab>value" each, read at the first use after a start
 	public static class PlayerPrefs
 	{
-		internal static Dictionary<string, object> s_prefs = new Dictionary<string, object>();
-		public static bool HasKey(string key) { return s_prefs.ContainsKey(key); }
-		public static int GetInt(string key) { return s_prefs.TryGetValue(key, out object v) && v is int i ? i : 0; }
-		public static void SetInt(string key, int value) { s_prefs[key] = value; }
-		public static void SetString(string key, string value) { s_prefs[key] = value; }
+		internal static Dictionary<string, object> s_prefs;
+		static string FilePath { get { return Path.Combine(UnityHost.PersistentDataPath, "playerprefs.txt"); } }
+
+		static Dictionary<string, object> Prefs
+		{
+			get
+			{
+				if (s_prefs != null) return s_prefs;
+				s_prefs = new Dictionary<string, object>();
+				if (File.Exists(FilePath))
+					foreach (string line in File.ReadAllLines(FilePath))
+					{
+						string[] p = line.Split('\t', 3);
+						if (p.Length == 3) s_prefs[p[0]] = p[1] == "int" ? int.Parse(p[2]) : p[2];
+					}
+				return s_prefs;
+			}
+		}
+
+		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
+		public static int GetInt(string key) { return Prefs.TryGetValue(key, out object v) && v is int i ? i : 0; }
+		public static void SetInt(string key, int value) { Set(key, value); }
+		public static void SetString(string key, string value) { Set(key, value); }
+
+		static void Set(string key, object value)
+		{
+			Prefs[key] = value;
+			Directory.CreateDirectory(UnityHost.PersistentDataPath);
+			List<string> lines = new List<string>();
+			foreach (KeyValuePair<string, object> p in s_prefs) lines.Add(p.Key + "\t" + (p.Value is int ? "int" : "string") + "\t" + p.Value);
+			File.WriteAllLines(FilePath, lines);
+		}
 	}
 
 	public static class Resources

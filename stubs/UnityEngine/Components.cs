@@ -32,9 +32,13 @@ namespace UnityEngine
 			return new Vector3(p.x + position.x, p.y + position.y, position.z);
 		}
 
+		public float orthographicSize = 5f;
+
+		// as an orthographic camera: the view is 2 * orthographicSize high and aspect times that wide, z is the distance ahead
 		public Vector3 ViewportToWorldPoint(Vector3 position)
 		{
-			return transform.position + new Vector3((position.x - 0.5f) * UnityHost.ScreenWidth, (position.y - 0.5f) * UnityHost.ScreenHeight, position.z);
+			float h = orthographicSize;
+			return transform.position + transform.rotation * new Vector3((position.x * 2f - 1f) * h * aspect, (position.y * 2f - 1f) * h, position.z);
 		}
 	}
 
@@ -84,13 +88,23 @@ namespace UnityEngine
 		public string text = "";
 	}
 
-	// plays nothing; keeps its playing state
+	// plays nothing; keeps its playing state until its clip, unless it loops, has run its length
 	public class AudioSource : Behaviour
 	{
+		internal float m_length;
+		internal bool m_loop;
+		float m_time;
 		public float volume = 1f;
 		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
+		public void Play() { isPlaying = true; m_time = 0f; UnityHost.Played.Add(name); }
 		public void Stop() { isPlaying = false; }
+
+		// real time, as sound goes on while the game is paused
+		internal void Advance(float seconds)
+		{
+			m_time += seconds;
+			if (!m_loop && m_time >= m_length) isPlaying = false;
+		}
 	}
 
 	public class Rigidbody : Component { }

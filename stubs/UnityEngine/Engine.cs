@@ -296,6 +296,7 @@ namespace UnityEngine
 				{
 					if (c is NavMeshAgent agent) Safe(() => agent.Move(scaled));
 					else if (c is Animation animation) Safe(() => animation.Advance(scaled));
+					else if (c is AudioSource audio) audio.Advance(seconds);
 				}
 			Pass("LateUpdate");
 			Physics.Track();

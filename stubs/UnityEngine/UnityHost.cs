@@ -14,6 +14,8 @@ namespace UnityEngine
 		public static float ScreenHeight { get; set; } = 720f;
 		public static Action<string> SceneLoader { get; set; }
 		public static List<string> Log { get; } = new List<string>();
+		// the names of the sources played, in order
+		public static List<string> Played { get; } = new List<string>();
 		public static bool QuitRequested { get; internal set; }
 		public static bool EchoLog { get; set; }
 
@@ -31,6 +33,12 @@ namespace UnityEngine
 		public static void AddClip(Animation animation, string name, float length, bool loop, params (float time, string function, object parameter)[] events)
 		{
 			animation.m_clips.Add(new AnimationClip { name = name, m_length = length, m_loop = loop, m_events = events });
+		}
+
+		public static void AddClip(AudioSource source, float length, bool loop)
+		{
+			source.m_length = length;
+			source.m_loop = loop;
 		}
 
 		public static void LoadScene(string name) { Engine.LoadNow(name); }
@@ -51,13 +59,14 @@ namespace UnityEngine
 			Engine.Reset();
 			Physics.Reset();
 			Resources.s_assets.Clear();
-			PlayerPrefs.s_prefs.Clear();
+			PlayerPrefs.s_prefs = null;
 			Input.Reset();
 			Time.deltaTime = 0f;
 			Time.fixedDeltaTime = 0.02f;
 			Time.timeScale = 1f;
 			Random.s_random = new System.Random(0);
 			Log.Clear();
+			Played.Clear();
 			QuitRequested = false;
 		}
 	}

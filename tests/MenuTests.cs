@@ -97,7 +97,8 @@ public class MenuTests
 		main = TestGame.Main;
 		Assert.True(0 == main.UserCoin && 0 == main.InventoryItemList.Count && !main.IsPet && 0f == main.BestTime);
 		// the options are kept as they were left
-		Assert.Contains("BGM [x], Sound [ ], Vibration [ ]", TestGame.Do("tap Screen", "tap Screen", "tap Screen", "wait 2", "tap Option"));
+		Menu();
+		Assert.Contains("BGM [x], Sound [ ], Vibration [ ]", TestGame.Do("tap Option"));
 	}
 
 	[Fact]

@@ -11,7 +11,7 @@ namespace Example
 		{
 			// the camera looks down at the player from above and behind, where InputManager keeps it
 			GameObject mainCamera = Scenes.Cameras(new Vector3(0f, 12f, -8f));
-			mainCamera.transform.rotation = Quaternion.LookRotation(new Vector3(0f, -12f, 8f));
+			mainCamera.transform.rotation = Quaternion.LookRotation(-mainCamera.transform.position);
 			Transform hud = Scenes.Hud;
 			Transform particles = Node("ParticleManager", null, Vector3.zero).transform;
 			particles.gameObject.AddComponent<ParticleManager>();

@@ -98,6 +98,17 @@ public class PlayTests
 
 		Assert.DoesNotContain("Skill", TestGame.Do("tap Skill"));
 		Assert.Equal(ItemKind.Shoes, Play.PickUpState);
+		// the gun picked up over the shoes takes their speed away: one second of W goes as far as before
+		Item gun = UnityHost.Objects.Select(o => o.GetComponent<Item>()).Single(i => null != i && "item_gun" == i.name);
+		gun.gameObject.SetActiveRecursively(true);
+		Untouchable(false);
+		Girl.position = new Vector3(200f, 0f, 0f);
+		gun.Active(Girl.position);
+		TestGame.Do("wait 0.5");
+		Assert.Equal(ItemKind.Gun, Play.PickUpState);
+		Untouchable();
+		TestGame.Do("key W 1");
+		Assert.InRange(Girl.position.z, 4f, 6f);
 		TestGame.Do("wait 25");
 		Item item = UnityHost.Objects.Where(o => o.active).Select(o => o.GetComponent<Item>()).Single(i => null != i);
 		Assert.Equal(ItemKind.None, Play.PickUpState);

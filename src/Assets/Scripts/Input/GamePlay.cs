@@ -440,6 +440,7 @@ public class GamePlay : Scene
 			case ItemKind.Gun:
 				m_shoesAura.Enable(false);
 				m_gunAura.Enable(true);
+				m_player.ChangeSpeed(false);
 				break;
 			case ItemKind.Shoes:
 				m_gunAura.Enable(false);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text;
 using DataSecurity;
 using Xunit;
@@ -29,6 +30,17 @@ public class MiscTests
 		Assert.False(AssetBundleLoaderManager.IsExistLoadingResource);
 		Assert.Equal("data0", loaded["file://" + Path.Combine(folder, "0.bundle")]);
 		Assert.Equal("data6", loaded[Path.Combine(folder, "6.bundle")]);
+
+		// a loader dropped before it started is finalized without a download (an exception there ends the process)
+		Drop();
+		System.GC.Collect();
+		System.GC.WaitForPendingFinalizers();
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	static void Drop()
+	{
+		new AssetBundleLoader("never.bundle", null);
 	}
 
 	[Fact]

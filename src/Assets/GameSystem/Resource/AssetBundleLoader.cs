@@ -18,7 +18,8 @@ public class AssetBundleLoader
 	
 	~AssetBundleLoader()
 	{
-		m_www.assetBundle.Unload(true);
+		if (null != m_www && null != m_www.assetBundle)
+			m_www.assetBundle.Unload(true);
 	}
 
 	public bool IsDone { get { return m_isDone; } }

@@ -34,6 +34,7 @@ public class BoneName : MonoBehaviour
         if (null == baseBone)
         {
             Debug.Break();  
+            return;
         }
 
         List<Transform> newBons = new List<Transform>();

@@ -24,6 +24,8 @@ public class PartsSystem : MonoBehaviour
         }
 
         GameObject part = ResourceManager.Instance.CreateItem(property.ItemPath);
+        if (null == part)
+            return;
         part.transform.parent = gameObject.transform;
         part.transform.localPosition = Vector3.zero;
         part.transform.localRotation = Quaternion.identity;

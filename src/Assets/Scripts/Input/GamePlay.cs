@@ -255,7 +255,7 @@ public class GamePlay : Scene
 		
 		m_pet = ResourceManager.Instance.CreateObject("pet");
 		m_pet.GetComponent<Pet>().TargetTransform = m_playerObject.transform;
-		m_pet.transform.position = m_playerObject.transform.forward * -1;
+		m_pet.transform.position = m_playerObject.transform.position + m_playerObject.transform.forward * -1;
 		m_pet.transform.forward = m_playerObject.transform.forward;
 	}
 	

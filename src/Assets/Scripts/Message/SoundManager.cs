@@ -114,6 +114,7 @@ public class SoundManager : MonoBehaviour
             if (null != m_musicToDestroy)
             {
                 GameObject.Destroy(m_musicToDestroy.gameObject);
+                m_volumeWeight1 = 0f;
             }
 
             m_musicToDestroyVolume = m_musicVolume;

@@ -154,6 +154,10 @@ public class ResourceManager
         if (null != item) return item;
 
         item = RetrieveItem(key);
+        if (null == item)
+        {
+            return null;
+        }
 
         item = UnityEngine.Object.Instantiate(item) as GameObject;
 

@@ -36,10 +36,16 @@ public class UserDataSaver
 		//保存されたファイルを読み込む
 		StreamReader sr = DataSecurity.Stream.CreateCryptoStreamReader(filename, cryptKey.ToByteArray(), cryptIv.ToByteArray(), FileMode.Open);
 
-        XmlSerializer serializer = new XmlSerializer(typeof(UserData));
-        object obj = serializer.Deserialize(sr);
-        UserData.Instance = (UserData)obj;
-        sr.Close();
+        try
+        {
+            XmlSerializer serializer = new XmlSerializer(typeof(UserData));
+            object obj = serializer.Deserialize(sr);
+            UserData.Instance = (UserData)obj;
+        }
+        finally
+        {
+            sr.Close();
+        }
     }
 
 	/// <summary>
@@ -53,9 +59,15 @@ public class UserDataSaver
         System.Guid cryptIv = new System.Guid(iv);
 
         StreamWriter sw = DataSecurity.Stream.CreateCryptoStreamWriter(filename, cryptKey.ToByteArray(), cryptIv.ToByteArray(), FileMode.Create);
-        XmlSerializer serializer = new XmlSerializer(typeof(UserData));
-        serializer.Serialize(sw, save);
-        sw.Close();
+        try
+        {
+            XmlSerializer serializer = new XmlSerializer(typeof(UserData));
+            serializer.Serialize(sw, save);
+        }
+        finally
+        {
+            sw.Close();
+        }
     }
     
 	/// <summary>

@@ -84,7 +84,7 @@ public class GameInventory : Scene
                 continue;
 
             ImageGenerator.Instance.Receiver = m_slotList[j].itemImageObject.GetComponent<Image>();
-            ImageGenerator.Instance.ChageItemImage(property.Name);
+            ImageGenerator.Instance.ChangeItemImage(property.Name);
 
             m_slotList[j].ItemID = property.ID;
             m_slotList[j].ItemName = property.Name;

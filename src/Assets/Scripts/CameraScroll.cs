@@ -83,18 +83,18 @@ public class CameraScroll : MonoBehaviour
             Vector3 max = camera.ViewportToWorldPoint(new Vector3(1, 1, 1));
             Vector3 min = camera.ViewportToWorldPoint(new Vector3(0, 0, 0));
 
-            float nagativePX = Mathf.Min(0, cameraBounds.bounds.max.x - max.x);
-            float postivePX = Mathf.Max(0, cameraBounds.bounds.min.x - min.x);
-            float nagativePZ = Mathf.Min(0, cameraBounds.bounds.max.z - max.z);
-            float postivePZ = Mathf.Max(0, cameraBounds.bounds.min.z - min.z);
+            float negativePX = Mathf.Min(0, cameraBounds.bounds.max.x - max.x);
+            float positivePX = Mathf.Max(0, cameraBounds.bounds.min.x - min.x);
+            float negativePZ = Mathf.Min(0, cameraBounds.bounds.max.z - max.z);
+            float positivePZ = Mathf.Max(0, cameraBounds.bounds.min.z - min.z);
 
 
             //ずらし終わったら、カメラ位置変更前の位置に戻しておく
             transform.position = saveCameraPosition;
 
             //ステージの矩形から外れている分カメラの位置をずらしてやる
-            retValue.x += (postivePX + nagativePX);
-            retValue.z += (postivePZ + nagativePZ);
+            retValue.x += (positivePX + negativePX);
+            retValue.z += (positivePZ + negativePZ);
         }
 
         return retValue;

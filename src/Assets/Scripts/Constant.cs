@@ -15,7 +15,7 @@ public class Constant
     public const string GameCredits = "GameCredits";
     public const string GameModeSelect = "GameModeSelect";
     public const string GameRewardScene = "GameRewardScene";
-    public const string GameStroyScene = "GameStoryScene";
+    public const string GameStoryScene = "GameStoryScene";
     public const string GameCashShop = "GameCashShop";
 
 

@@ -17,7 +17,7 @@ public class GlobalInitialize
             if (m_uniqueInstance == null)
             {
                 m_uniqueInstance = new GlobalInitialize();
-                IninGlobalInitialize();
+                InitGlobalInitialize();
             }
 
             return m_uniqueInstance;
@@ -29,11 +29,11 @@ public class GlobalInitialize
         if (m_uniqueInstance == null)
         {
             m_uniqueInstance = new GlobalInitialize();
-            IninGlobalInitialize();
+            InitGlobalInitialize();
         }
     }
 
-    static void IninGlobalInitialize()
+    static void InitGlobalInitialize()
     {
         ResourceManager.Instance.AllReload();
 

@@ -26,7 +26,7 @@ public class ImageGenerator
         set { m_receiver = value; }
     }
     
-    public void ChageItemImage(int index)
+    public void ChangeItemImage(int index)
     {
         if (null == m_receiver)
         {
@@ -46,7 +46,7 @@ public class ImageGenerator
         m_receiver.UpdateImage();
     }
 
-    public void ChageItemImage(string name)
+    public void ChangeItemImage(string name)
     {
         if (null == m_receiver)
         {
@@ -66,7 +66,7 @@ public class ImageGenerator
         m_receiver.UpdateImage();
     }
 
-    public void ChageStringImage(string name)
+    public void ChangeStringImage(string name)
     {
         if (null == m_receiver)
         {

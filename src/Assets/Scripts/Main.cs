@@ -10,7 +10,7 @@ public class Main : MonoBehaviour
     private const string savefilename = "data.bin";
 
     private string m_currentSceneName = string.Empty;
-    private string m_prevSecneName = string.Empty;
+    private string m_prevSceneName = string.Empty;
 
     private UserData userData;
 
@@ -34,7 +34,7 @@ public class Main : MonoBehaviour
         get { return m_currentScene; }
         set
         {
-            m_prevSecneName = m_currentSceneName;
+            m_prevSceneName = m_currentSceneName;
             m_currentScene = value;
             m_currentSceneName = m_currentScene.name;
         }
@@ -42,8 +42,8 @@ public class Main : MonoBehaviour
 
     public string PrevSceneName
     {
-        get { return m_prevSecneName; }
-        set { m_prevSecneName = value; }
+        get { return m_prevSceneName; }
+        set { m_prevSceneName = value; }
     }
 
     public bool IsSendBuyMessage

@@ -8,7 +8,7 @@ public class StageProperty : BaseProperty
     private string m_openingBGM = string.Empty;
     private string m_endingBGM = string.Empty;
 
-    private int m_maxMonxterCount;
+    private int m_maxMonsterCount;
     private ItemType m_rewardItemType;
 
     private string m_rewardItem =string.Empty;
@@ -23,8 +23,8 @@ public class StageProperty : BaseProperty
     [XmlAttribute(AttributeName = "MaxMonsterCount")]
     public int MaxMonsterCount
     {
-        get { return m_maxMonxterCount; }
-        set { m_maxMonxterCount = value; }
+        get { return m_maxMonsterCount; }
+        set { m_maxMonsterCount = value; }
     }
 
     [XmlAttribute(AttributeName = "OpeningBGM")]

@@ -28,7 +28,7 @@ public class MessageBoxAdapter
     {
         set
         {
-            m_messageBox.GetComponent<MessageBoxUI>().SetMessageBoxYesTagerget(m_receiver.transform);
+            m_messageBox.GetComponent<MessageBoxUI>().SetMessageBoxYesTarget(m_receiver.transform);
             m_messageBox.GetComponent<MessageBoxUI>().Yes(value);
         }
     }
@@ -37,7 +37,7 @@ public class MessageBoxAdapter
     {
         set
         {
-            m_messageBox.GetComponent<MessageBoxUI>().SetMessageBoxNoTagerget(m_receiver.transform);
+            m_messageBox.GetComponent<MessageBoxUI>().SetMessageBoxNoTarget(m_receiver.transform);
             m_messageBox.GetComponent<MessageBoxUI>().No(value);
         }
     }
@@ -238,8 +238,8 @@ public class MessageBoxAdapter
 
         m_receiver = receiver;
 
-        messageBoxUI.SetMessageBoxYesTagerget(m_receiver.transform);
-        messageBoxUI.SetMessageBoxNoTagerget(m_receiver.transform);
+        messageBoxUI.SetMessageBoxYesTarget(m_receiver.transform);
+        messageBoxUI.SetMessageBoxNoTarget(m_receiver.transform);
 
         messageBoxUI.Yes(yes);
         messageBoxUI.No(no);

@@ -20,12 +20,12 @@ public class MessageBoxUI : MonoBehaviour
     private Image m_imageReceiver;
 
     #region public method
-    public void SetMessageBoxYesTagerget(Transform targetObjectTransform)
+    public void SetMessageBoxYesTarget(Transform targetObjectTransform)
     {
         m_messageOkButton.Target = targetObjectTransform;
     }
 
-    public void SetMessageBoxNoTagerget(Transform targetObjectTransform)
+    public void SetMessageBoxNoTarget(Transform targetObjectTransform)
     {
         m_messageNoButton.Target = targetObjectTransform;
     }
@@ -94,13 +94,13 @@ public class MessageBoxUI : MonoBehaviour
     public void SetRewardItem(int index)
     {
         ImageGenerator.Instance.Receiver = m_imageReceiver;
-        ImageGenerator.Instance.ChageItemImage(index);
+        ImageGenerator.Instance.ChangeItemImage(index);
     }
 
     public void SetPurchaseitem(string name)
     {
         ImageGenerator.Instance.Receiver = m_imageReceiver;
-        ImageGenerator.Instance.ChageItemImage(name);
+        ImageGenerator.Instance.ChangeItemImage(name);
     }
     #endregion
 

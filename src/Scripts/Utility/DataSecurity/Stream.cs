@@ -88,8 +88,8 @@ namespace DataSecurity
 		/// <param name='filename'>
 		/// Filename.
 		/// </param>
-		/// <param name='initailzedVector'>
-		/// Initailzed vector.
+		/// <param name='initializationVector'>
+		/// Initialization vector.
 		/// </param>
 		/// <param name='key'>
 		/// Key.
@@ -97,12 +97,12 @@ namespace DataSecurity
 		/// <param name='fileMode'>
 		/// File mode.
 		/// </param>
-		public static StreamReader CreateCryptoStreamReader(string filename, byte[] key, byte[] initailzedVector, FileMode fileMode)
+		public static StreamReader CreateCryptoStreamReader(string filename, byte[] key, byte[] initializationVector, FileMode fileMode)
 		{
 
 			s_aes.Mode = c_cipherMode;
 
-			ICryptoTransform decrypt      = s_aes.CreateDecryptor(key, initailzedVector);
+			ICryptoTransform decrypt      = s_aes.CreateDecryptor(key, initializationVector);
 
 			FileStream       fileStream   = new FileStream(filename, fileMode);
 			CryptoStream     cryptoStream = new CryptoStream(fileStream, decrypt, CryptoStreamMode.Read);
@@ -119,8 +119,8 @@ namespace DataSecurity
 		/// <param name='filename'>
 		/// Filename.
 		/// </param>
-		/// <param name='initailzedVector'>
-		/// Initailzed vector.
+		/// <param name='initializationVector'>
+		/// Initialization vector.
 		/// </param>
 		/// <param name='fileMode'>
 		/// File mode.
@@ -128,11 +128,11 @@ namespace DataSecurity
 		/// <param name='key'>
 		/// Key.
 		/// </param>
-		public static StreamWriter CreateCryptoStreamWriter(string filename, byte[] key, byte[] initailzedVector, FileMode fileMode)
+		public static StreamWriter CreateCryptoStreamWriter(string filename, byte[] key, byte[] initializationVector, FileMode fileMode)
 		{
 			s_aes.Mode = c_cipherMode;
 
-			ICryptoTransform encrypt      = s_aes.CreateEncryptor(key, initailzedVector);
+			ICryptoTransform encrypt      = s_aes.CreateEncryptor(key, initializationVector);
 
 			FileStream       fileStream   = new FileStream(filename, fileMode);
 			CryptoStream     cryptoStream = new CryptoStream(fileStream, encrypt, CryptoStreamMode.Write);
@@ -149,8 +149,8 @@ namespace DataSecurity
 		/// <param name='filename'>
 		/// Filename.
 		/// </param>
-		/// <param name='initailzedVector'>
-		/// Initailzed vector.
+		/// <param name='initializationVector'>
+		/// Initialization vector.
 		/// </param>
 		/// <param name='fileMode'>
 		/// File mode.
@@ -158,11 +158,11 @@ namespace DataSecurity
 		/// <param name='key'>
 		/// Key.
 		/// </param>
-		public static BinaryReader CreateCryptoBinaryReader(string filename, byte[] key, byte[] initailzedVector, FileMode fileMode)
+		public static BinaryReader CreateCryptoBinaryReader(string filename, byte[] key, byte[] initializationVector, FileMode fileMode)
 		{
 			s_aes.Mode = c_cipherMode;
 
-			ICryptoTransform decrypt      = s_aes.CreateDecryptor(key, initailzedVector);
+			ICryptoTransform decrypt      = s_aes.CreateDecryptor(key, initializationVector);
 
 			FileStream       fileStream   = new FileStream(filename, fileMode);
 			CryptoStream     cryptoStream = new CryptoStream(fileStream, decrypt, CryptoStreamMode.Read);
@@ -179,8 +179,8 @@ namespace DataSecurity
 		/// <param name='filename'>
 		/// Filename.
 		/// </param>
-		/// <param name='initailzedVector'>
-		/// Initailzed vector.
+		/// <param name='initializationVector'>
+		/// Initialization vector.
 		/// </param>
 		/// <param name='fileMode'>
 		/// File mode.
@@ -188,11 +188,11 @@ namespace DataSecurity
 		/// <param name='key'>
 		/// Key.
 		/// </param>
-		public static BinaryWriter CreateCryptoBinaryWriter(string filename, byte[] key, byte[] initailzedVector, FileMode fileMode)
+		public static BinaryWriter CreateCryptoBinaryWriter(string filename, byte[] key, byte[] initializationVector, FileMode fileMode)
 		{
 			s_aes.Mode = c_cipherMode;
 
-			ICryptoTransform encrypt      = s_aes.CreateEncryptor(key, initailzedVector);
+			ICryptoTransform encrypt      = s_aes.CreateEncryptor(key, initializationVector);
 
 			FileStream       fileStream   = new FileStream(filename, fileMode);
 			CryptoStream     cryptoStream = new CryptoStream(fileStream, encrypt, CryptoStreamMode.Write);
@@ -212,14 +212,14 @@ namespace DataSecurity
 		/// <param name='key'>
 		/// Key.
 		/// </param>
-		/// <param name='initailzedVector'>
-		/// Initailzed vector.
+		/// <param name='initializationVector'>
+		/// Initialization vector.
 		/// </param>
-		public static StreamReader CreateCryptoStreamReader(System.IO.Stream baseStream, byte[] key, byte[] initailzedVector)
+		public static StreamReader CreateCryptoStreamReader(System.IO.Stream baseStream, byte[] key, byte[] initializationVector)
 		{
 			s_aes.Mode = c_cipherMode;
 
-			ICryptoTransform decrypt      = s_aes.CreateDecryptor(key, initailzedVector);
+			ICryptoTransform decrypt      = s_aes.CreateDecryptor(key, initializationVector);
 			CryptoStream     cryptoStream = new CryptoStream(baseStream, decrypt, CryptoStreamMode.Read);
 			StreamReader     streamReader = new StreamReader(cryptoStream);
 			return streamReader;
@@ -237,14 +237,14 @@ namespace DataSecurity
 		/// <param name='key'>
 		/// Key.
 		/// </param>
-		/// <param name='initailzedVector'>
-		/// Initailzed vector.
+		/// <param name='initializationVector'>
+		/// Initialization vector.
 		/// </param>
-		public static StreamWriter CreateCryptoStreamWriter(System.IO.Stream baseStream, byte[] key, byte[] initailzedVector)
+		public static StreamWriter CreateCryptoStreamWriter(System.IO.Stream baseStream, byte[] key, byte[] initializationVector)
 		{
 			s_aes.Mode = c_cipherMode;
 
-			ICryptoTransform encrypt      = s_aes.CreateEncryptor(key, initailzedVector);
+			ICryptoTransform encrypt      = s_aes.CreateEncryptor(key, initializationVector);
 			CryptoStream     cryptoStream = new CryptoStream(baseStream, encrypt, CryptoStreamMode.Write);
 			StreamWriter     streamWriter = new StreamWriter(cryptoStream);
 			return streamWriter;
@@ -262,14 +262,14 @@ namespace DataSecurity
 		/// <param name='key'>
 		/// Key.
 		/// </param>
-		/// <param name='initailzedVector'>
-		/// Initailzed vector.
+		/// <param name='initializationVector'>
+		/// Initialization vector.
 		/// </param>
-		public static BinaryReader CreateCryptoBinaryReader(System.IO.Stream baseStream, byte[] key, byte[] initailzedVector)
+		public static BinaryReader CreateCryptoBinaryReader(System.IO.Stream baseStream, byte[] key, byte[] initializationVector)
 		{
 			s_aes.Mode = c_cipherMode;
 
-			ICryptoTransform decrypt      = s_aes.CreateDecryptor(key, initailzedVector);
+			ICryptoTransform decrypt      = s_aes.CreateDecryptor(key, initializationVector);
 			CryptoStream     cryptoStream = new CryptoStream(baseStream, decrypt, CryptoStreamMode.Read);
 			BinaryReader     binaryReader = new BinaryReader(cryptoStream, Encoding.UTF8);
 			return binaryReader;
@@ -287,14 +287,14 @@ namespace DataSecurity
 		/// <param name='key'>
 		/// Key.
 		/// </param>
-		/// <param name='initailzedVector'>
-		/// Initailzed vector.
+		/// <param name='initializationVector'>
+		/// Initialization vector.
 		/// </param>
-		public static BinaryWriter CreateCryptoBinaryWriter(System.IO.Stream baseStream, byte[] key, byte[] initailzedVector)
+		public static BinaryWriter CreateCryptoBinaryWriter(System.IO.Stream baseStream, byte[] key, byte[] initializationVector)
 		{
 			s_aes.Mode = c_cipherMode;
 
-			ICryptoTransform encrypt      = s_aes.CreateEncryptor(key, initailzedVector);
+			ICryptoTransform encrypt      = s_aes.CreateEncryptor(key, initializationVector);
 			CryptoStream     cryptoStream = new CryptoStream(baseStream, encrypt, CryptoStreamMode.Write);
 			BinaryWriter     binaryWriter = new BinaryWriter(cryptoStream, Encoding.UTF8);
 			return binaryWriter;

@@ -121,7 +121,7 @@ public class UserData
         set { m_equipItemList = value; }
     }
 
-    public void CheckUserIventory()
+    public void CheckUserInventory()
     {
         int count = 0;
 

@@ -381,7 +381,7 @@ public class Zombie : Unit
 
 		switch( gameObj.layer )
 		{
-		case 10:
+		case (int)GameLayer.Player:
 			if(	m_unitState != UnitState.Spawn && 
 				m_unitState != UnitState.Dead )
 			{ m_gameScene.PlayerStrikeByZombie(); }

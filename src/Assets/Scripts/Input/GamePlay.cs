@@ -191,19 +191,19 @@ public class GamePlay : Scene
 		
 		switch(stagelevel)
 		{
-			case 1:
+			case GameLevel.Easy:
 				m_UserSelectDifficult = GameDifficult.Easy;
 				break;
-			case 2:
+			case GameLevel.Normal:
 				m_UserSelectDifficult = GameDifficult.Normal;
 				break;
-			case 3:
+			case GameLevel.Hard:
 				m_UserSelectDifficult = GameDifficult.Hard;
 				break;
-			case 4:
+			case GameLevel.Survival:
 				m_UserSelectDifficult = GameDifficult.None;
 				break;
-			case 5:
+			case GameLevel.Tutorial:
 				m_UserSelectDifficult = GameDifficult.Tutorial;
 				break;
 			default:
@@ -275,13 +275,13 @@ public class GamePlay : Scene
 			case GameDifficult.Easy:
 				break;
 			case GameDifficult.Normal:
-				ChangeUnitCount(2);
+				ChangeUnitCount(GameLevel.Normal);
 				break;
 			case GameDifficult.Hard:
-				ChangeUnitCount(3);
+				ChangeUnitCount(GameLevel.Hard);
 				break;
 			case GameDifficult.Expert:
-				ChangeUnitCount(100);
+				ChangeUnitCount(GameLevel.Expert);
 				m_timeText.gameObject.GetComponent<MeshRenderer>().sharedMaterial = ResourceManager.Instance.RetrieveMaterial("font_red");
 				m_milliSecond.gameObject.GetComponent<MeshRenderer>().sharedMaterial = ResourceManager.Instance.RetrieveMaterial("font_red");
 				m_objectManager.SetObserverUnitAiTypeChase();
@@ -611,16 +611,16 @@ public class GamePlay : Scene
 		switch(m_UserSelectDifficult)
 		{
 			case GameDifficult.Easy:
-				levelForSelectDifficult = 1;
+				levelForSelectDifficult = GameLevel.Easy;
 				break;
 			case GameDifficult.Normal:
-				levelForSelectDifficult = 2;
+				levelForSelectDifficult = GameLevel.Normal;
 				break;
 			case GameDifficult.Hard:
-				levelForSelectDifficult = 3;
+				levelForSelectDifficult = GameLevel.Hard;
 				break;
 			case GameDifficult.Tutorial:
-				levelForSelectDifficult = 5;
+				levelForSelectDifficult = GameLevel.Tutorial;
 				break;
 		}
 		
@@ -631,13 +631,13 @@ public class GamePlay : Scene
 		
 		switch(difficult)
 		{
-			case 2:
+			case GameLevel.Normal:
 				ChangeMaxMonsterCount(m_originalMaxMonsterCount + levelProperty.AddUnit1);
 				break;
-			case 3:
+			case GameLevel.Hard:
 				ChangeMaxMonsterCount(m_originalMaxMonsterCount + levelProperty.AddUnit2);
 				break;
-			case 100:
+			case GameLevel.Expert:
 				ChangeMaxMonsterCount(m_originalMaxMonsterCount + levelProperty.AddUnit3);
 				break;
 		}

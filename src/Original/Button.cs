@@ -488,7 +488,7 @@ public class Button : TouchableUI
 
 	public override void DragStart(TouchResult touchResult)
 	{
-		if( (int)TouchableOption.DragStart == ((int)m_option & (int)TouchableOption.DragStart))
+		if( TouchableOption.DragStart == (m_option & TouchableOption.DragStart))
 		{
 			GameObject obj = Instantiate(m_image.gameObject) as GameObject;
 			
@@ -510,7 +510,7 @@ public class Button : TouchableUI
 
 	public override void DragCancel(TouchResult touchResult)
 	{
-		if((int)TouchableOption.DragStart == ((int)m_option & (int)TouchableOption.DragStart))
+		if(TouchableOption.DragStart == (m_option & TouchableOption.DragStart))
 		{
 			DoDragCancelAction(m_parameter);
 		}
@@ -518,7 +518,7 @@ public class Button : TouchableUI
 	
 	public override void DragIn(TouchResult touchResult)
 	{
-		if((int)TouchableOption.DragIn == ((int)m_option & (int)TouchableOption.DragIn))
+		if(TouchableOption.DragIn == (m_option & TouchableOption.DragIn))
 		{
 			Button to = touchResult.m_beganTouchable as Button;
 			
@@ -594,7 +594,7 @@ public class Button : TouchableUI
 	
 	public override void DragMove (TouchResult touchResult)
 	{
-		if((int)TouchableOption.DragMove == ((int)m_option & (int)TouchableOption.DragMove))
+		if(TouchableOption.DragMove == (m_option & TouchableOption.DragMove))
 		{
 			if(touchResult.m_previousPos == touchResult.m_currentPos)
 			{

@@ -43,9 +43,7 @@ public class Bullet : MonoBehaviour
 
     private void OnTriggerEnter(Collider col)
     {
-        GameObject obj = col.gameObject;
-        int layer = obj.layer;
-        switch (layer)
+        switch (col.gameObject.layer)
         {
             default:
                 break;

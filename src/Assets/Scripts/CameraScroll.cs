@@ -111,7 +111,6 @@ public class CameraScroll : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector3 goalPos = GetGoalPosition();
-        transform.position = goalPos;
+        transform.position = GetGoalPosition();
     }
 };

@@ -85,11 +85,7 @@ public class Item : MonoBehaviour
 
     void OnTriggerEnter(Collider col)
     {
-        GameObject obj = col.gameObject;
-
-        int layer = obj.layer;
-
-        switch (layer)
+        switch (col.gameObject.layer)
         {
             //プレイヤーとの当たり判定
             case (int)GameLayer.Player:

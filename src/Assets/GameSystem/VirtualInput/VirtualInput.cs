@@ -55,8 +55,7 @@ public class VirtualInput : MonoBehaviour
 
 	public VirtualInputState GetInputStateProperty(InputStateType type)
 	{
-		VirtualInputState inputState = m_inputStateList.Find(rhs => rhs.type == type);
-		return inputState;
+		return m_inputStateList.Find(rhs => rhs.type == type);
 	}
 
 	public float GetInputValue(InputStateType type)

@@ -39,8 +39,7 @@ public class UserDataSaver
         try
         {
             XmlSerializer serializer = new XmlSerializer(typeof(UserData));
-            object obj = serializer.Deserialize(sr);
-            UserData.Instance = (UserData)obj;
+            UserData.Instance = (UserData)serializer.Deserialize(sr);
         }
         finally
         {

@@ -68,7 +68,7 @@ public class GamePlay : Scene
 	private List<ItemElement> 	m_equipItems = new List<ItemElement>();
 	#endregion
 	
-	// 0.Init
+	//Init
 	public override void Awake()
 	{
 		base.Awake();
@@ -82,7 +82,7 @@ public class GamePlay : Scene
 		m_playMode = m_main.PlayMode;
 	}
 	
-	// 1.Properties
+	//Properties
 	public int BulletPower
 	{
 		get
@@ -119,7 +119,7 @@ public class GamePlay : Scene
 		}
 	}
 	
-	// 2.Functions
+	//Functions
 	
 
 	
